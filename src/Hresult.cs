@@ -1,0 +1,10 @@
+namespace Welvitor.Bootstrapper
+{
+    class Hresult
+    {
+        public static bool Succeeded(int status)
+        {
+            return (status >= 0);
+        }
+    }
+}
