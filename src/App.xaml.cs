@@ -1,7 +1,6 @@
 using System.Windows;
 using CommonServiceLocator;
 using GalaSoft.MvvmLight.Ioc;
-using GalaSoft.MvvmLight.Messaging;
 using GalaSoft.MvvmLight.Command;
 
 using Welvitor.Bootstrapper.ViewModel;

@@ -21,6 +21,9 @@ using Microsoft.Win32;
 using System.Diagnostics.CodeAnalysis;
 using System.Security.Cryptography.X509Certificates;
 using System.Security.Cryptography;
+using Welvitor.Bootstrapper.ViewModel;
+
+[assembly: BootstrapperApplication(typeof(Welvitor.Bootstrapper.IxroVan))]
 
 namespace Welvitor.Bootstrapper
 {

@@ -1,7 +1,6 @@
 using Welvitor.Bootstrapper;
 using System.Windows;
 using System.Windows.Controls;
-using Welvitor.EvdarelSetup.Handlers;
 using Microsoft.Win32;
 using System.Windows.Threading;
 using System.Windows.Media.Effects;
