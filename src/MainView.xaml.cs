@@ -260,6 +260,13 @@ namespace Welvitor.Bootstrapper
             IxroVan.view.Close();
         }
 
+        private void PART_CLOSE_CANCEL_Click(object sender, RoutedEventArgs e)
+        {
+            IxroVan.view.IsEnabled = false;
+            if (CancellInstall.Show() == MessageBoxResult.Yes) IxroVan.viewModel.CancelConfirmed = true;
+            IxroVan.view.IsEnabled = true;
+        }
+
         private void PART_TITLEBAR_MouseLeftButtonDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
             IxroVan.view.DragMove();

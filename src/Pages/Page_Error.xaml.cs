@@ -11,6 +11,9 @@ namespace Welvitor.Bootstrapper.Pages
           InitializeComponent();
           if (WindowParameters.zoomFactor < 1)
               PageError.Height = PageError.Height * WindowParameters.zoomFactor;
+          // the run has ended: the title-bar button closes again
+          IxroVan.view.PART_CLOSE.Visibility = Visibility.Visible;
+          IxroVan.view.PART_CLOSE_CANCEL.Visibility = Visibility.Hidden;
       }
   }
 }

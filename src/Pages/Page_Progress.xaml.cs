@@ -28,6 +28,13 @@ namespace Welvitor.Bootstrapper.Pages
 
             IxroVan.view.PART_CLOSE.Visibility = Visibility.Hidden;
             IxroVan.view.PART_CLOSE_CANCEL.Visibility = Visibility.Visible;
+
+            // the install form, or the uninstall/repair form of the page
+            bool install = IxroVan.viewModel.ProgressInstallEnabled;
+            ST_ProgressBar.Visibility = FinishButton.Visibility = install ? Visibility.Visible : Visibility.Collapsed;
+            ST_ProgressBar_UninstallRepair.Visibility = install ? Visibility.Collapsed : Visibility.Visible;
+            TB_Uninstall.Visibility = UninstallFinishButton.Visibility = IxroVan.viewModel.ProgressUninstallEnabled ? Visibility.Visible : Visibility.Collapsed;
+            TB_Repair.Visibility = RepairFinishButton.Visibility = IxroVan.viewModel.ProgressRepairEnabled ? Visibility.Visible : Visibility.Collapsed;
             IxroVan.viewModel.Bootstrapper.Engine.Log(LogLevel.Verbose,"WPD Page_Progress:"+IxroVan.view.PART_CLOSE.Visibility.ToString() + ":"+IxroVan.view.PART_CLOSE_CANCEL.Visibility.ToString());
         }
 
@@ -478,6 +485,11 @@ namespace Welvitor.Bootstrapper.Pages
         }
 
         #endregion
+
+        private void FinishButton_Click(object sender, RoutedEventArgs e)
+        {
+            IxroVan.view.Close();
+        }
 
         private void PageProgress_Unloaded(object sender, RoutedEventArgs e)
         {

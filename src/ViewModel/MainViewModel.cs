@@ -1,9 +1,11 @@
+using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Threading;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using Microsoft.Tools.WindowsInstallerXml.Bootstrapper;
+using Welvitor.Bootstrapper.Pages;
 
 namespace Welvitor.Bootstrapper.ViewModel
 {
@@ -25,6 +27,21 @@ namespace Welvitor.Bootstrapper.ViewModel
                 CultureInfo culture = new CultureInfo(languageCode);
                 LanguageList.Add(new Languages { Code = culture.Name, code = culture.Name.ToLower(), Name = culture.Parent.NativeName });
             }
+
+            InstallCommand = new RelayCommand(() => Plan(LaunchAction.Install));
+            UninstallCommand = new RelayCommand(() => Plan(LaunchAction.Uninstall));
+            RepairCommand = new RelayCommand(() => Plan(LaunchAction.Repair));
+
+            Bootstrapper.DetectBegin += OnDetectBegin;
+            Bootstrapper.DetectRelatedBundle += OnDetectRelatedBundle;
+            Bootstrapper.DetectComplete += OnDetectComplete;
+            Bootstrapper.PlanComplete += OnPlanComplete;
+            Bootstrapper.ApplyBegin += OnApplyBegin;
+            Bootstrapper.CacheAcquireProgress += OnCacheAcquireProgress;
+            Bootstrapper.ExecuteProgress += OnExecuteProgress;
+            Bootstrapper.Error += OnError;
+            Bootstrapper.ExecuteFilesInUse += OnExecuteFilesInUse;
+            Bootstrapper.ApplyComplete += OnApplyComplete;
         }
 
         public BootstrapperApplication Bootstrapper { get; private set; }
@@ -71,5 +88,199 @@ namespace Welvitor.Bootstrapper.ViewModel
         public bool isThreadRunning { get; set; }
         public Thread workerThread { get; set; }
         public progressbar_value workerObject { get; set; }
+
+        // Finish panel of Page_Progress, enabled once Burn applied successfully
+        private bool installFinishedEnabled;
+        public bool InstallFinishedEnabled
+        {
+            get { return installFinishedEnabled; }
+            set { installFinishedEnabled = value; RaisePropertyChanged("InstallFinishedEnabled"); }
+        }
+
+        // Set when the user confirmed to cancel; Burn's next progress callback is answered with Cancel
+        private bool cancelConfirmed;
+        public bool CancelConfirmed
+        {
+            get { return cancelConfirmed; }
+            set { cancelConfirmed = value; RaisePropertyChanged("CancelConfirmed"); }
+        }
+
+        public RelayCommand InstallCommand { get; private set; }
+        public RelayCommand UninstallCommand { get; private set; }
+        public RelayCommand RepairCommand { get; private set; }
+
+        public string InstallFolder
+        {
+            get { return Bootstrapper.Engine.StringVariables["InstallFolder"]; }
+            set { Bootstrapper.Engine.StringVariables["InstallFolder"] = value; }
+        }
+
+        private bool HasWindow
+        {
+            get { return Bootstrapper.Command.Display == Display.Full || Bootstrapper.Command.Display == Display.Passive; }
+        }
+
+        private void Log(string message)
+        {
+            Bootstrapper.Engine.Log(LogLevel.Standard, "WPD MainViewModel - " + message);
+        }
+
+        private void Plan(LaunchAction action)
+        {
+            Log("Plan " + action);
+            ProgressInstallEnabled = action == LaunchAction.Install;
+            ProgressUninstallEnabled = action == LaunchAction.Uninstall;
+            ProgressRepairEnabled = action == LaunchAction.Repair;
+            Bootstrapper.Engine.Plan(action);
+        }
+
+        #region Burn events
+
+        private void OnDetectBegin(object sender, DetectBeginEventArgs e)
+        {
+            Log("DetectBegin Installed:" + e.Installed);
+            if (e.Installed) UninstallEnabled = true;
+            else InstallEnabled = true;
+        }
+
+        private void OnDetectRelatedBundle(object sender, DetectRelatedBundleEventArgs e)
+        {
+            Log("DetectRelatedBundle " + e.ProductCode + " " + e.Version + " " + e.Operation);
+            if (e.Operation == RelatedOperation.Downgrade)
+            {
+                DowngradeEnabled = true;
+                InstallEnabled = false;
+            }
+        }
+
+        private void OnDetectComplete(object sender, DetectCompleteEventArgs e)
+        {
+            Log("DetectComplete Status:" + e.Status);
+            if (!Hresult.Succeeded(e.Status))
+            {
+                ErrorEnabled = true;
+                InstallEnabled = UninstallEnabled = DowngradeEnabled = false;
+            }
+            if (Bootstrapper.Command.Display == Display.Full) ShowPage(StatePage());
+            else if (ErrorEnabled) Complete(e.Status);
+            else Plan(Bootstrapper.Command.Action);
+        }
+
+        private void OnPlanComplete(object sender, PlanCompleteEventArgs e)
+        {
+            Log("PlanComplete Status:" + e.Status);
+            if (Hresult.Succeeded(e.Status)) Bootstrapper.Engine.Apply(IntPtr.Zero);
+            else Complete(e.Status);
+        }
+
+        private void OnApplyBegin(object sender, ApplyBeginEventArgs e)
+        {
+            Log("ApplyBegin");
+            ProgressEnabled = true;
+            InstallEnabled = UninstallEnabled = false;
+            if (HasWindow) ShowPage("PageProgress");
+        }
+
+        private void OnCacheAcquireProgress(object sender, CacheAcquireProgressEventArgs e)
+        {
+            Download_Progress = e.OverallPercentage;
+            if (CancelConfirmed) e.Result = Result.Cancel;
+        }
+
+        private void OnExecuteProgress(object sender, ExecuteProgressEventArgs e)
+        {
+            Install_Progress = e.OverallPercentage;
+            if (CancelConfirmed) e.Result = Result.Cancel;
+        }
+
+        private void OnError(object sender, ErrorEventArgs e)
+        {
+            Log("Error " + e.ErrorCode + ": " + e.ErrorMessage);
+            if (Bootstrapper.Command.Display == Display.Full) e.Result = AskError(e.ErrorMessage, e.UIHint);
+        }
+
+        private void OnExecuteFilesInUse(object sender, ExecuteFilesInUseEventArgs e)
+        {
+            Log("ExecuteFilesInUse " + e.PackageId);
+            if (Bootstrapper.Command.Display == Display.Full) e.Result = AskFilesInUse(string.Join(Environment.NewLine, e.Files));
+        }
+
+        private void OnApplyComplete(object sender, ApplyCompleteEventArgs e)
+        {
+            Log("ApplyComplete Status:" + e.Status);
+            Complete(e.Status);
+        }
+
+        #endregion
+
+        /// <summary>
+        /// The page for the detected state
+        /// </summary>
+        private string StatePage()
+        {
+            if (ErrorEnabled) return "PageError";
+            if (DowngradeEnabled) return "PageDowngrade";
+            if (UninstallEnabled) return "PageUninstall";
+            return "PageInstall";
+        }
+
+        /// <summary>
+        /// End of the run: the finish state or the error state, then the end that fits the display
+        /// </summary>
+        private void Complete(int status)
+        {
+            if (Hresult.Succeeded(status)) InstallFinishedEnabled = true;
+            else ErrorEnabled = true;
+
+            if (Bootstrapper.Command.Display == Display.Full)
+            {
+                if (ErrorEnabled) ShowPage("PageError");
+            }
+            else if (Bootstrapper.Command.Display == Display.Passive) CloseWindow();
+            else ShutdownDispatcher();
+        }
+
+        #region Window and dispatcher calls (WPF only; kept apart from the state logic above)
+
+        private static void ShowPage(string pageName)
+        {
+            if (IxroVan.view == null) return;
+            IxroVan.view.Dispatcher.Invoke(new Action(() =>
+            {
+                if (Switcher.Get_pageShowed() == pageName) return;
+                switch (pageName)
+                {
+                    case "PageError": Switcher.Switch(new Page_Error()); break;
+                    case "PageDowngrade": Switcher.Switch(new Page_Downgrade()); break;
+                    case "PageUninstall": Switcher.Switch(new Page_Uninstall()); break;
+                    case "PageProgress": Switcher.Switch(new Page_Progress()); break;
+                    default: Switcher.Switch(new Page_Install()); break;
+                }
+            }), new object[0]);
+        }
+
+        private static Result AskError(string message, int uiHint)
+        {
+            return (Result)IxroVan.view.Dispatcher.Invoke(new Func<Result>(() =>
+                (Result)ErrorMessages.Show(message, (System.Windows.Forms.MessageBoxButtons)(uiHint & 0xF))));
+        }
+
+        private static Result AskFilesInUse(string files)
+        {
+            return (Result)IxroVan.view.Dispatcher.Invoke(new Func<Result>(() =>
+                FilesInUse.Show(files) == System.Windows.MessageBoxResult.OK ? Result.Retry : Result.Cancel));
+        }
+
+        private static void CloseWindow()
+        {
+            if (IxroVan.view != null) IxroVan.view.Dispatcher.Invoke(new Action(() => IxroVan.view.Close()));
+        }
+
+        private static void ShutdownDispatcher()
+        {
+            IxroVan.BootstrapperDispatcher.InvokeShutdown();
+        }
+
+        #endregion
     }
 }
