@@ -183,12 +183,14 @@ namespace Welvitor.Bootstrapper.ViewModel
 
         private void OnCacheAcquireProgress(object sender, CacheAcquireProgressEventArgs e)
         {
+            Log("CacheAcquireProgress " + e.OverallPercentage + "%");
             Download_Progress = e.OverallPercentage;
             if (CancelConfirmed) e.Result = Result.Cancel;
         }
 
         private void OnExecuteProgress(object sender, ExecuteProgressEventArgs e)
         {
+            Log("ExecuteProgress " + e.OverallPercentage + "%");
             Install_Progress = e.OverallPercentage;
             if (CancelConfirmed) e.Result = Result.Cancel;
         }
