@@ -162,7 +162,7 @@ namespace Welvitor.Bootstrapper.ViewModel
                 InstallEnabled = UninstallEnabled = DowngradeEnabled = false;
             }
             if (Bootstrapper.Command.Display == Display.Full) ShowPage(StatePage());
-            else if (ErrorEnabled) Complete(e.Status);
+            else if (ErrorEnabled || DowngradeEnabled) Complete(e.Status);
             else Plan(Bootstrapper.Command.Action);
         }
 
