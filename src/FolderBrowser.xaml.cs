@@ -11,7 +11,7 @@ namespace Welvitor.Bootstrapper
     {
         private FolderBrowser FBviewModel;
         public FolderBrowser FBViewModel { get { return FBviewModel ?? (FBviewModel = new FolderBrowser()); } }
-        public string SelectedFolder { get { return this.FBViewModel.SelectedFolder; } }        
+        public string SelectedFolder { get; set; }
 
         public FolderBrowser()
         {
